@@ -172,9 +172,10 @@ namespace UnityEngine {
 				Component made = (Component)Activator.CreateInstance (component.GetType ());
 				for (Type t = component.GetType (); t != typeof (Component); t = t.BaseType) {
 					foreach (FieldInfo field in t.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-						if ((field.Attributes & FieldAttributes.NotSerialized) == 0) field.SetValue (made, field.GetValue (component));
+						field.SetValue (made, field.GetValue (component));
 					}
 				}
+				if (made is Behaviour) ((Behaviour)made).awoken = ((Behaviour)made).started = false;
 				copy.Attach (made);
 			}
 			foreach (Transform child in original.transform.children) Clone (child.gameObject, copy.transform);

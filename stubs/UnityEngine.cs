@@ -115,7 +115,7 @@ namespace UnityEngine {
 
 	public class Behaviour : Component {
 		public bool enabled = true;
-		[NonSerialized] internal bool awoken, started;
+		internal bool awoken, started;
 	}
 
 	public class MonoBehaviour : Behaviour {
