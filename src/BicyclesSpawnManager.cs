@@ -78,6 +78,7 @@ public class BicyclesSpawnManager : MonoBehaviour {
 				opponents.transform.GetChild (i).gameObject.transform.position = track_manager.spawnpoints [track].transform.GetChild (i).gameObject.transform.position;
 				opponents.transform.GetChild (i).gameObject.transform.rotation = track_manager.spawnpoints [track].transform.GetChild (i).gameObject.transform.rotation;
 				opponents.transform.GetChild (i).gameObject.GetComponent<OpponentController> ().total_laps = level_manager.levels [level].laps;
+				musicSetting (i);
 			}
 
 			waypoints = track_manager.waypoints [track];
@@ -85,6 +86,7 @@ public class BicyclesSpawnManager : MonoBehaviour {
 			// slot.
 			player = Instantiate (player_prefabs [PlayerPrefs.GetInt ("currentPlayer")], track_manager.spawnpoints [track].transform.GetChild (i).position, track_manager.spawnpoints [track].transform.GetChild (i).rotation) as GameObject;
 			player.GetComponent<DirectionController> ().waypoint_container = waypoints;
+			playerMusicSetting ();
 			bike_camera.GetComponent<camSwitcher> ().cameraTarget = player.GetComponentInChildren<Bicyclebody>().transform;
 			player.GetComponent<DirectionController> ().wrong_direction = gameObject.GetComponent<UIManager> ().wrong_direction;
 			// The finish point is only armed 35 seconds in, so crossing it at the start line does
@@ -97,6 +99,7 @@ public class BicyclesSpawnManager : MonoBehaviour {
 			// Mode 1 always uses bike 0 and spawn slot 0, and turns off checkpoint tracking.
 			player = Instantiate (player_prefabs [0], track_manager.spawnpoints [track].transform.GetChild (0).position, track_manager.spawnpoints [track].transform.GetChild (0).rotation) as GameObject;
 			player.GetComponent<DirectionController> ().waypoint_container = track_manager.waypoints [track];
+			playerMusicSetting ();
 			player.GetComponent<CheckPointController> ().enabled = false;
 			bike_camera.GetComponent<camSwitcher> ().cameraTarget = player.GetComponentInChildren<Bicyclebody>().transform;
 

@@ -162,12 +162,11 @@ public class LapManager : MonoBehaviour {
 
 	void levelSelectionScreenSetting()
 	{
-		// A stored 0 minutes is read as no record yet, so a run under one minute is always
-		// overwritten by the next finish.
-		if (PlayerPrefs.GetFloat ("LevelCompleteMinutes" + LevelSelection.selected_level) == 0) {
+		// A stored 0 minutes and 0 seconds is read as no record yet.
+		if (PlayerPrefs.GetFloat ("LevelCompleteMinutes" + LevelSelection.selected_level) == 0 && PlayerPrefs.GetFloat ("LevelCompleteSeconds" + LevelSelection.selected_level) == 0) {
 			PlayerPrefs.SetFloat ("LevelCompleteMinutes" + LevelSelection.selected_level, gameObject.GetComponentInParent<TimeManager> ().minutes);
 			PlayerPrefs.SetFloat ("LevelCompleteSeconds" + LevelSelection.selected_level, gameObject.GetComponentInParent<TimeManager> ().seconds);
-		} else if (PlayerPrefs.GetFloat ("LevelCompleteMinutes" + LevelSelection.selected_level) != 0) {
+		} else {
 			// Times compare by minutes first, then seconds only when minutes are equal.
 			if (PlayerPrefs.GetFloat ("LevelCompleteMinutes" + LevelSelection.selected_level) == gameObject.GetComponentInParent<TimeManager> ().minutes) {
 				if (gameObject.GetComponentInParent<TimeManager> ().seconds < PlayerPrefs.GetFloat ("LevelCompleteSeconds" + LevelSelection.selected_level)) {
@@ -213,7 +212,7 @@ public class LapManager : MonoBehaviour {
 
 		if(LevelSelection.selected_level == 2 || LevelSelection.selected_level == 5)
 		{
-			if(PlayerPrefs.GetInt("rateUs") == 0)
+			if(PlayerPrefs.GetInt("rated") == 0)
 			{
 				ui_manager.rate_us_panel.SetActive (true);
 			}
@@ -248,7 +247,7 @@ public class LapManager : MonoBehaviour {
 
 		if(LevelSelection.selected_level == 2 || LevelSelection.selected_level == 5)
 		{
-			if(PlayerPrefs.GetInt("rateUs") == 0)
+			if(PlayerPrefs.GetInt("rated") == 0)
 			{
 				ui_manager.rate_us_panel.SetActive (true);
 			}

@@ -29,8 +29,8 @@ public class ModeSelection : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// The lock button hides only once the saved level is exactly 9.
-		if (PlayerPrefs.GetInt ("Level") == 9) {
+		// The lock button hides once the saved level reaches 9.
+		if (PlayerPrefs.GetInt ("Level") >= 9) {
 			lock_btn.SetActive (false);
 		}
 
@@ -50,7 +50,7 @@ public class ModeSelection : MonoBehaviour {
 			SceneManager.LoadScene ("BicycleSelection");
 		}
 		if (name == "select") {
-			// Saved under "mode", while TrackSelection reads "currentMode" when going back.
+			// Saved under "mode", which TrackSelection also reads when going back.
 			PlayerPrefs.SetInt ("mode", selected_mode);
 			if (selected_mode == 1) {
 				SceneManager.LoadScene ("TrackSelection");

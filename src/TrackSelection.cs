@@ -18,9 +18,9 @@ public class TrackSelection : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// Highlights the saved track, but selected_track stays 0 until a button is pressed, so
-		// pressing select first saves track 0.
-		trackButtonSetting (PlayerPrefs.GetInt ("selectedTrack"));
+		// Starts from the saved track, so pressing select first keeps it.
+		selected_track = PlayerPrefs.GetInt ("selectedTrack");
+		trackButtonSetting (selected_track);
 		soundSetting ();
 		musicSetting ();
 	}
@@ -40,9 +40,8 @@ public class TrackSelection : MonoBehaviour {
 			trackButtonSetting (selected_track);
 		}
 		if (name == "return") {
-			// Reads "currentMode", which ModeSelection never writes (it saves "mode"), so this key
-			// may always read 0.
-			if (PlayerPrefs.GetInt ("currentMode") == 1) {
+			// ModeSelection saves the chosen mode as "mode"; free ride goes back to the mode choice.
+			if (PlayerPrefs.GetInt ("mode") == 1) {
 				SceneManager.LoadScene ("ModeSelection");
 			} else {
 				SceneManager.LoadScene ("LevelSelection");

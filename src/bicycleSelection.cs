@@ -116,8 +116,8 @@ public class BicycleSelection : MonoBehaviour {
 					active_index = a;
 				}
 			}
-			// The comparison is strict, so cash exactly equal to the price is not enough.
-			if(PlayerPrefs.GetInt("playerCash") > bike_prices[active_index])
+			// Cash equal to the price is enough.
+			if(PlayerPrefs.GetInt("playerCash") >= bike_prices[active_index])
 			{
 				PlayerPrefs.SetInt("playerCash", PlayerPrefs.GetInt("playerCash")-bike_prices[active_index]);
 				texts[0].text = PlayerPrefs.GetInt("playerCash").ToString();
