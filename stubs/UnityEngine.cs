@@ -288,13 +288,11 @@ namespace UnityEngine {
 	public class AudioClip : Object {
 	}
 
-	// No sound device: a clip played is only remembered.
+	// No sound device: a clip played makes no sound.
 	public class AudioSource : Behaviour {
 		public bool mute;
-		public AudioClip last_played;
 
 		public void PlayOneShot (AudioClip clip) {
-			last_played = clip;
 		}
 	}
 
