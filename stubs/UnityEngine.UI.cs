@@ -16,11 +16,10 @@ namespace UnityEngine.UI {
 	}
 
 	public class Button : Behaviour {
-		public static Button selected;
 		public SpriteState spriteState;
 
+		// There is no event system to move the focus in.
 		public void Select () {
-			selected = this;
 		}
 	}
 }
