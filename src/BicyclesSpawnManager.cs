@@ -78,7 +78,7 @@ public class BicyclesSpawnManager : MonoBehaviour {
 				opponents.transform.GetChild (i).gameObject.transform.position = track_manager.spawnpoints [track].transform.GetChild (i).gameObject.transform.position;
 				opponents.transform.GetChild (i).gameObject.transform.rotation = track_manager.spawnpoints [track].transform.GetChild (i).gameObject.transform.rotation;
 				opponents.transform.GetChild (i).gameObject.GetComponent<OpponentController> ().total_laps = level_manager.levels [level].laps;
-				musicSetting (i);
+				opponentSoundSetting (i);
 			}
 
 			waypoints = track_manager.waypoints [track];
@@ -86,7 +86,7 @@ public class BicyclesSpawnManager : MonoBehaviour {
 			// slot.
 			player = Instantiate (player_prefabs [PlayerPrefs.GetInt ("currentPlayer")], track_manager.spawnpoints [track].transform.GetChild (i).position, track_manager.spawnpoints [track].transform.GetChild (i).rotation) as GameObject;
 			player.GetComponent<DirectionController> ().waypoint_container = waypoints;
-			playerMusicSetting ();
+			playerSoundSetting ();
 			bike_camera.GetComponent<camSwitcher> ().cameraTarget = player.GetComponentInChildren<Bicyclebody>().transform;
 			player.GetComponent<DirectionController> ().wrong_direction = gameObject.GetComponent<UIManager> ().wrong_direction;
 			// The finish point is only armed 35 seconds in, so crossing it at the start line does
@@ -99,7 +99,7 @@ public class BicyclesSpawnManager : MonoBehaviour {
 			// Mode 1 always uses bike 0 and spawn slot 0, and turns off checkpoint tracking.
 			player = Instantiate (player_prefabs [0], track_manager.spawnpoints [track].transform.GetChild (0).position, track_manager.spawnpoints [track].transform.GetChild (0).rotation) as GameObject;
 			player.GetComponent<DirectionController> ().waypoint_container = track_manager.waypoints [track];
-			playerMusicSetting ();
+			playerSoundSetting ();
 			player.GetComponent<CheckPointController> ().enabled = false;
 			bike_camera.GetComponent<camSwitcher> ().cameraTarget = player.GetComponentInChildren<Bicyclebody>().transform;
 
@@ -134,7 +134,7 @@ public class BicyclesSpawnManager : MonoBehaviour {
 		}
 	}
 
-	void musicSetting(int index)
+	void opponentSoundSetting(int index)
 	{
 		// Sound preference 0 unmutes, 1 mutes; other values leave the sources as they are.
 		audio_source1 = opponents.transform.GetChild (index).gameObject.GetComponentsInChildren<AudioSource> ();
@@ -155,7 +155,7 @@ public class BicyclesSpawnManager : MonoBehaviour {
 
 	}
 
-	void playerMusicSetting()
+	void playerSoundSetting()
 	{
 		audio_source = player.GetComponentsInChildren<AudioSource> ();
 		if(PlayerPrefs.GetInt("sound") == 0)

@@ -34,7 +34,7 @@ public class PositionManager : MonoBehaviour {
 
 	IEnumerator setPosition(){
 		// A descending sort puts the highest counter first, so index 0 is the leader.
-		bicycle_new_positions = bicycle_positioning.OrderByDescending (bicycle_positioning => bicycle_positioning.GetComponent<CheckPointController> ().getCounter ()).ToArray ();
+		bicycle_new_positions = bicycle_positioning.OrderByDescending (bicycle => bicycle.GetComponent<CheckPointController> ().getCounter ()).ToArray ();
 		for (int i = 0; i < bicycle_new_positions.Length; i++) {
 			// Only the player's bike has a DirectionController, and that is how its rank is found.
 			if (bicycle_new_positions [i].GetComponent<DirectionController> ()) {
