@@ -3,10 +3,10 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Values saved under one name and read under another, a part nothing called, and wrong results,
-/// each seen from the host's scenes.
+/// Settings and records that one scene saves and another reads, and the edges of cash, level and
+/// time, each seen from the host's scenes.
 /// </summary>
-public class SlipTests : Game {
+public class SettingTests : Game {
 
 	[Fact]
 	public void Menus_buy_with_equal_cash_unlock_free_ride_past_level_9_and_keep_the_mode_and_track () {
